@@ -1,0 +1,13 @@
+// Stand-in for the Firebase app (an analytics service): its dependencies are always Available.
+using System.Threading.Tasks;
+
+namespace Firebase
+{
+    public enum DependencyStatus { Available, UnavailableDisabled, UnavailableInvalid, UnavailableMissing, UnavailablePermission, UnavailableUpdating, UnavailableUpdaterequired, UnavailableOther }
+
+    public static class FirebaseApp
+    {
+        public static DependencyStatus CheckDependencies() => DependencyStatus.Available;
+        public static Task<DependencyStatus> FixDependenciesAsync() => Task.FromResult(DependencyStatus.Available);
+    }
+}
