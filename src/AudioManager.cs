@@ -68,7 +68,7 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
     void Start()
     {
         mMusicLaunched = false;
-        if(GameManager.GetGameManager().startGameScene == GameManager.GameScene.MAP) {
+        if(GameManager.GetGameManager().startGameScene != GameManager.GameManagerType.Level) {
             PlayStartGameSound();
             mStateFadeStartGame = StateFade.FADE_IN;
 

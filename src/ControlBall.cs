@@ -273,7 +273,7 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
 
     public void GameOrPreGame()
     {
-        gameManager.CreatePopupGoIfNeeded();
+        gameManager.CreatePopupGoIfNeeded(0);
     }
 
     public void OnDestroyBall()

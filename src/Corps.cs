@@ -5,8 +5,8 @@ public class Corps : MonoBehaviour
     public Head head;
     public CacheCou cacheCou;
     public CorpsARC corpsARC;
-    public CapotARD capotARD;
-    public CapotARG capotARG;
+    public CorpsARC capotARD;
+    public CorpsARC capotARG;
 
     void Start()
     {

@@ -85,7 +85,7 @@ public class UIWorld : BallMonoBehaviour, IStateMachine {
             audioManager.PlayButtonPopupSound();
             canvasSelectLevel.OnWorldClicked(world);
         }
-        else if (world.isOpen() == World.StatusOpen.Closed)
+        else if (world.isOpen() == World.StatusOpen.NotOpen)
         {
             audioManager.PlayButtonPopupSound();
             PopupSimple popup = gameManager.CreateSimplePopup();

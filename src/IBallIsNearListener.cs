@@ -1,0 +1,6 @@
+public interface IBallIsNearListener
+{
+    void BallIsNear();
+
+    void BallIsFar();
+}

@@ -1,0 +1,6 @@
+public interface IButtonGameListener
+{
+    void OnButtonPressed();
+
+    void OnButtonUnpressed();
+}

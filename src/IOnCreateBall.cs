@@ -1,0 +1,4 @@
+public interface IOnCreateBall
+{
+    void OnCreateBall();
+}

@@ -1,0 +1,4 @@
+public interface IOnDestroyBall
+{
+    void OnDestroyBall();
+}

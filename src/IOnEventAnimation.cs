@@ -1,0 +1,4 @@
+public interface IOnEventAnimation
+{
+    void OnEventAnimation();
+}

@@ -1,0 +1,4 @@
+public interface IOnGame
+{
+    void OnGame();
+}

@@ -1,0 +1,4 @@
+public interface IOnGameWin
+{
+    void OnGameWin();
+}

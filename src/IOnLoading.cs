@@ -1,0 +1,4 @@
+public interface IOnLoading
+{
+    void OnLoading();
+}

@@ -1,0 +1,4 @@
+public interface IOnMap
+{
+    void OnMap();
+}

@@ -1,0 +1,4 @@
+public interface IOnPause
+{
+    void OnPause();
+}

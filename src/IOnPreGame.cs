@@ -1,0 +1,4 @@
+public interface IOnPreGame
+{
+    void OnPreGame();
+}
