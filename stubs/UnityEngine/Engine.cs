@@ -95,12 +95,6 @@ namespace UnityEngine
             frame++;
             time = frame * (double)FrameTime;
             Input.BeginFrame();
-            foreach (var mb in Behaviours())
-                if (mb.awoken && !mb.started && mb.isActiveAndEnabled && !mb.destroyed)
-                {
-                    mb.started = true;
-                    Call(mb, "Start");
-                }
             Message("FixedUpdate");
             Physics.Step();
             Message("Update");
@@ -117,8 +111,15 @@ namespace UnityEngine
             if (pendingScene != null) LoadScene(pendingScene);
         }
 
+        // Start runs before a behaviour's first FixedUpdate, Update or LateUpdate, in the frame it was made.
         static void Message(string name)
         {
+            foreach (var mb in Behaviours())
+                if (mb.awoken && !mb.started && mb.isActiveAndEnabled && !mb.destroyed)
+                {
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
             foreach (var mb in Behaviours())
                 if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, name);
         }
