@@ -58,7 +58,12 @@ static class Scenes
         var audio = Go("AudioManager");
         var am = audio.AddComponent<AudioManager>();
         foreach (var f in typeof(AudioManager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
-            f.SetValue(am, Go(f.Name, audio).AddComponent<AudioSource>());
+        {
+            var source = Go(f.Name, audio).AddComponent<AudioSource>();
+            // The sources that AudioManager fades in start silent.
+            if (f.Name is "audioSourceMusic2" or "audioSourceAmbient" or "audioSourceStartGame") source.volume = 0;
+            f.SetValue(am, source);
+        }
     }
 
     static void StartGame()
@@ -136,7 +141,8 @@ static class Scenes
         Opening(go);
         var ui = go.AddComponent<UILevel>();
         go.GetComponent<Button>().onClick.AddListener(ui.OnClickLevel);
-        foreach (var name in new[] { "imageBackground", "imageBlackBackground", "imageLock", "imageStar1", "imageStar2", "imageStar3" }) Img(go, name);
+        foreach (var name in new[] { "imageBackground", "imageBlackBackground", "imageStar1", "imageStar2", "imageStar3" }) Img(go, name);
+        Img(go, "imageLock", "lock");
         Txt(go, "textTitle");
         Fill(ui);
         return Engine.Prefab(go);
@@ -241,7 +247,7 @@ static class Scenes
     }
 
     // A gate: the finish gate (win), a hub's gate to level `level`, or to world `world`.
-    static void Gate(string name, Vector3 at, bool win = false, int level = 0, int world = -1)
+    static Gate Gate(string name, Vector3 at, bool win = false, int level = 0, int world = -1)
     {
         var go = Go(name, null, at);
         var gate = go.AddComponent<Gate>();
@@ -265,7 +271,7 @@ static class Scenes
         Zone("BallIsNear", go, default, 8).AddComponent<BallIsNear>().objectListener = go;
         gate.m_shakeCameraZone = Zone("ShakeZone", go, default, 6);
         gate.m_shakeCameraZone.AddComponent<ShakeZone>();
-        Fill(gate);
+        return Fill(gate);
     }
 
     static void Hub(JsonElement world)
@@ -290,7 +296,7 @@ static class Scenes
             near.AddComponent<ProximityLevelPanel>().levelPanel = p;
             p.proximityCollider = near.GetComponent<Collider>();
         }
-        if (Worlds().Any(x => Number(x) == w + 1)) Gate("GateWorld_" + (w + 1), V(0, 0, 70), world: w + 1);
+        if (Worlds().Any(x => Number(x) == w + 1)) Gate("GateWorld_" + (w + 1), V(0, 0, 70), world: w + 1).m_gateWorld.showAds = true;
     }
 
     static void Level(int w, int l, int miniStars)
@@ -328,21 +334,24 @@ static class Scenes
         var laser = Go("GateLaser", null, V(15, 1, 50));
         for (int i = 1; i <= 3; i++) Mesh("laser" + i, laser, "laser", V(i - 2, 0, 0));
         Fill(laser.AddComponent<GateLaser>());
+        var laserMove = Go("GateLaserMove", null, V(20, 1, 50));
+        Mesh("laser1", laserMove, "laser");
+        Fill(laserMove.AddComponent<GateLaserMove>());
         var button = Zone("ButtonGame", null, V(15, 0, 40), 1).AddComponent<ButtonGame>();
         button.isDownOnBall = true;
         button.moveDistance = 0.5f;
         button.speed = 1;
-        button.objectListener = laser;
+        // Level 2 of a world: the button drives GateLaserMove, the platform waits for the ball
+        // and the drone pulls the ball; level 3: the drone pushes it; otherwise it shoots.
+        button.objectListener = l == 2 ? laserMove : laser;
         button.listCameraMove = new[] { Move(button.gameObject, "CameraMoveButton", V(0, 8, -6), laser.transform, 2, true) };
-        var laserMove = Go("GateLaserMove", null, V(20, 1, 50));
-        Mesh("laser1", laserMove, "laser");
-        Fill(laserMove.AddComponent<GateLaserMove>());
         Zone("ColliderHelice", null, V(15, 1, 10), 2).AddComponent<ColliderHelice>();
         control.heliceCollider = Zone("ColliderVentil", null, V(15, 1, 25), 2);
         control.heliceCollider.AddComponent<ColliderVentil>();
 
         var platform = Block("TranslatePlatform", null, V(30, 0, 10), V(4, 1, 4)).AddComponent<TranslatePlatform>();
         platform.moveOnX = true;
+        platform.moveOnEnter = l == 2;
         Zone("ColliderCollisionPlatformMove", platform.gameObject, V(2.5f, 0, 0), 0.5f)
             .AddComponent<ColliderCollisionPlatformMove>().ObjetInMove = platform.gameObject;
         Block("ColliderPlatform", null, V(40, 0, 10), V(1, 2, 4)).tag = "ColliderPlatform";
@@ -359,10 +368,12 @@ static class Scenes
         Block("PlatformControl", null, V(30, 0, 55), V(4, 1, 4)).AddComponent<PlatformControl>();
 
         var drone = Zone("Drone", null, V(-45, 3, 25), 6);
-        drone.AddComponent<LineRenderer>();
+        var line = drone.AddComponent<LineRenderer>();
+        line.material = new Material("drone_laser");
+        line.enabled = false;
         drone.AddComponent<NavMeshAgent>();
         var d = drone.AddComponent<Drone>();
-        d.Mode = Drone.boolType.Shoot;
+        d.Mode = l == 2 ? Drone.boolType.GravityLow : l == 3 ? Drone.boolType.GravityPlus : Drone.boolType.Shoot;
         d.patrolActiveOnStart = true;
         d.goTargetPlayer = ball;
         d.goFirePoint = Go("FirePoint", drone, V(0, -1, 0));

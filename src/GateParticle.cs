@@ -31,7 +31,7 @@ public class GateParticle : BallMonoBehaviour,IOnPause, IOnGame{
 	}
 
 	public void OnPause(){
-		EnabledParticles (false);
+		for (int i = 0; i < m_particles.Length; i++) m_particles[i].gameObject.SetActive(false);
 	}
 
 	public void OnGame(){
