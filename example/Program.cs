@@ -73,13 +73,14 @@ static class Program
         if (!Engine.quit) Engine.Step();
     }
 
-    // The active objects of the scene in hierarchy order (roots in creation order, depth first).
-    static List<GameObject> All()
+    // The active objects of the scene in hierarchy order (roots in creation order, depth first);
+    // for the screen, not those that a UI animation keeps hidden (its animator's "hide" is set).
+    static List<GameObject> All(bool shownOnly = false)
     {
         var list = new List<GameObject>();
         void Walk(GameObject g)
         {
-            if (!g.activeSelf) return;
+            if (!g.activeSelf || (shownOnly && g.GetComponent<Animator>()?.GetBool("hide") == true)) return;
             list.Add(g);
             for (int i = 0; i < g.transform.childCount; i++) Walk(g.transform.GetChild(i).gameObject);
         }
@@ -111,7 +112,7 @@ static class Program
 
     static void ShowScreen()
     {
-        foreach (var g in All())
+        foreach (var g in All(true))
         {
             void Show(string what) => Console.WriteLine($"[screen] {g.name}: {what}");
             var ui = g.GetComponent<TextMeshProUGUI>();

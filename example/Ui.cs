@@ -100,10 +100,10 @@ static class Ui
         return go;
     }
 
-    // A button with its image, the handler its onClick calls, and a text child if named.
+    // A button with its image (a sprite named after it), the handler its onClick calls, and a text child if named.
     public static GameObject Btn(GameObject parent, string name, UnityAction onClick = null, string text = null)
     {
-        var go = Img(parent, name);
+        var go = Img(parent, name, name);
         var b = go.AddComponent<Button>();
         if (onClick != null) b.onClick.AddListener(onClick);
         if (text != null) Txt(go, text);

@@ -29,7 +29,7 @@ public class LevelOutcomeTests
         string gameOver = output.Substring(output.IndexOf("[analytics] level_game_over"));
         Assert.Contains("[screen] textTitle: Game over", gameOver);
         Assert.Matches(@"\[screen\] textMessage: (No lives left|The ball fell too often|So close|Practice makes perfect)", gameOver);
-        Assert.Contains("[screen] textRetry: Retry\n[screen] textQuit: Quit", gameOver);
+        Assert.Contains("[screen] textRetry: Retry\n[screen] buttonQuit: [buttonQuit]\n[screen] textQuit: Quit", gameOver);
         Assert.Contains("LOADING\n[scene] level_1-1", gameOver);
     }
 
@@ -79,7 +79,7 @@ public class LevelOutcomeTests
     {
         using var host = new Host();
         string output = host.Run("level_1-1", Play + "enter Star1;screen;exit Star1;enter Star1;enter Star2;enter Star3;wait 1;where Star1;"
-            + "enter GateWorld;wait 1.1;screen;wait 4;click buttonNext;wait 2;screen;click UIWorld1;wait 2;screen");
+            + "enter GateWorld;wait 1.1;screen;wait 2;screen;wait 2;screen;click buttonNext;wait 2;screen;click UIWorld1;wait 2;screen");
         Assert.DoesNotContain("error:", output);
         Assert.Equal(3, Count(output, "[audio] oneshot audioSourceStars"));
         Assert.Contains("[screen] textMiniStars: 1/3", output);
@@ -89,7 +89,7 @@ public class LevelOutcomeTests
         Assert.Contains("level_nb_stars=3 ", win);
         Assert.Contains("[screen] textTitle: Level complete\n[screen] imageStar1: [star_on]\n[screen] imageStar2: [star_on]\n[screen] imageStar3: [star_on]", win);
         Assert.Equal(3, Count(win, "audioSourcePresentLevelStar"));
-        Assert.Matches(@"PresentLevelStar\n(.*\n)*\[ads\] interstitial opening\n(.*\n)*\[ads\] interstitial closed\n(.*\n)*LOADING\n(.*\n)*\[scene\] select_level", win);
+        Assert.Matches(@"PresentLevelStar\n(.*\n)*\[ads\] interstitial opening\n(.*\n)*\[ads\] interstitial closed\n(.*\n)*\[screen\] buttonReplay: \[buttonReplay\]\n\[screen\] buttonNext: \[buttonNext\]\n(.*\n)*LOADING\n(.*\n)*\[scene\] select_level", win);
         Assert.Equal(3, Record(host)[0]);
         Assert.Contains("[screen] textNbStars: 3/9", win);
         Assert.Contains("[screen] imageStar3: [star_win]\n[screen] textTitle: 1", win);
@@ -104,7 +104,7 @@ public class LevelOutcomeTests
     public void StarsAfterTheFinish(string path, int stars)
     {
         using var host = new Host();
-        string output = host.Run("level_1-1", Play + path + "enter GateWorld;wait 1.1;screen");
+        string output = host.Run("level_1-1", Play + path + "enter GateWorld;wait 3.6;screen");
         Assert.DoesNotContain("error:", output);
         Assert.Contains($"level_nb_stars={stars} ", output);
         Assert.Equal(stars, Count(output, "[star_on]"));

@@ -26,6 +26,8 @@ public class PauseAndTutorialTests
             "click buttonBack;wait 1;click buttonPlay;wait 1;where Ball");
         Assert.Contains("[screen] textTitleWorld: World 1 / Level 1-1", output);
         Assert.Contains("[screen] textTotalStars: 2/30", output);
+        Assert.Contains("[screen] buttonPlay: [buttonPlay]", output);
+        Assert.DoesNotContain("[screen] buttonPause:", output); // the canvas buttons hide while paused
         Assert.Contains("PAUSE\n", output);
         Assert.Contains("PRE_GAME\nGAME\n", output.Substring(output.IndexOf("PAUSE\n")));
         string[] where = Lines(output, "[where] Ball");
@@ -128,7 +130,8 @@ public class PauseAndTutorialTests
             "exit TutoCollider;enter TutoCollider;wait 1;click buttonPause;wait 1;click buttonHelp;wait 1;click buttonOk;wait 1");
         Assert.Contains("PAUSE\n[analytics] tutorial_showed tip_number=1 tip_title=Tip 1\n[analytics] tutorial_1_showed", output);
         Assert.Contains("[screen] title: Tip 1\n[screen] content: Tutorial tip 1.\n[screen] image: [1]", output);
-        Assert.Contains("[screen] title: Tip 2", output);
+        Assert.Contains("[screen] image: [1]\n[screen] buttonNext: [buttonNext]\n", output);
+        Assert.Contains("[screen] image: [2]\n[screen] buttonPrevious: [buttonPrevious]\n[screen] buttonOk: [buttonOk]\n", output);
         Assert.Contains("No popup visible, GAME() OK\nGAME\n", output);
         Assert.Equal(3, Lines(output, "[analytics] tutorial_showed").Length);
         Assert.EndsWith("Popups visible, GAME() KO\n", output);
