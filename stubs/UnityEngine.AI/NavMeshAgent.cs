@@ -7,7 +7,7 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour, IStep
     {
         public float speed = 3.5f;
-        public bool isStopped;
+        bool isStopped;
         Vector3 target;
         bool hasTarget;
 

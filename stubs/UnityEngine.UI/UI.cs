@@ -12,12 +12,10 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
         public Image image => GetComponent<Image>();
     }
 
@@ -64,8 +62,5 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : Behaviour
-    {
-        public RectTransform content;
-    }
+    public class ScrollRect : Behaviour { }
 }

@@ -63,7 +63,6 @@ namespace UnityEngine
         {
             if (!Enter(name)) parameters[name] = true;
         }
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void Play(string name) => Enter(name);
 
         bool Enter(string name)

@@ -14,7 +14,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine("error: " + message);
     }
 
@@ -70,13 +69,10 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) =>
             Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key)
         {
             if (Values.Remove(key)) Write();
@@ -86,7 +82,6 @@ namespace UnityEngine
             Values.Clear();
             Write();
         }
-        public static void Save() => Write();
     }
 
     public class TextAsset : Object
@@ -130,6 +125,5 @@ namespace UnityEngine
     {
         static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), Options);
     }
 }

@@ -106,7 +106,6 @@ namespace UnityEngine
             RunCoroutines();
             mainThreadStep?.Invoke();
             RunDestroys();
-            Input.EndFrame();
             inFrame = false;
             if (pendingScene != null) LoadScene(pendingScene);
         }
@@ -144,8 +143,6 @@ namespace UnityEngine
                     .Where(m => m.Name == name && m.GetParameters().Length <= 1).OrderBy(m => m.GetParameters().Length).FirstOrDefault();
             return methods[(type, name)] = found;
         }
-
-        internal static bool HasMethod(MonoBehaviour mb, string name) => Lookup(mb.GetType(), name) != null;
 
         // Calls a message by name; a method declared without a parameter is called without one.
         internal static bool Call(MonoBehaviour mb, string name, object arg = null)
@@ -247,7 +244,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.active = source.active;
             map[source] = copy;
             map[source.transform] = copy.transform;
@@ -315,10 +311,7 @@ namespace UnityEngine
             invokes.Add((mb, method, time + delay, invokeSeq++));
 
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
-            invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            invokes.Any(i => i.mb == (object)mb && i.method == method);
+            invokes.RemoveAll(i => i.mb == (object)mb && i.method == method);
 
         static void RunInvokes()
         {
@@ -373,10 +366,6 @@ namespace UnityEngine
         {
             foreach (var co in coroutines) if (co.stack.Contains(routine)) co.stopped = true;
         }
-        internal static void StopCoroutines(MonoBehaviour mb)
-        {
-            foreach (var co in coroutines) if (co.owner == (object)mb) co.stopped = true;
-        }
     }
 
     public static class Time
@@ -384,6 +373,5 @@ namespace UnityEngine
         public static float deltaTime => Engine.FrameTime;
         public static float fixedDeltaTime => Engine.FrameTime;
         public static float time => (float)Engine.time;
-        public static float timeScale { get; set; } = 1;
     }
 }

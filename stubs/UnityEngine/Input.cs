@@ -76,8 +76,6 @@ namespace UnityEngine
             }
             if (touchList.Count > 0 && kind != 't') mousePosition = fingerPos;
         }
-
-        internal static void EndFrame() { }
     }
 
     public static class SleepTimeout

@@ -40,7 +40,6 @@ namespace UnityEngine
         {
             if (obj) Engine.ScheduleDestroy(obj, t);
         }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -49,8 +48,6 @@ namespace UnityEngine
             Array.Copy(found, array, found.Length);
             return array;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
     }
 
     public class ScriptableObject : Object
@@ -98,13 +95,9 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine
@@ -130,7 +123,6 @@ namespace UnityEngine
         internal bool active = true;
         public Transform transform { get; internal set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -191,7 +183,5 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Engine.Find(name);
-        public static GameObject FindWithTag(string tag) => Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 }

@@ -23,9 +23,6 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public RigidbodyConstraints constraints;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1;
-        public float drag;
         [NoClone] Vector3 pendingVelocityChange;
 
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
@@ -34,9 +31,9 @@ namespace UnityEngine
         {
             switch (mode)
             {
-                case ForceMode.Force: pendingVelocityChange += force / mass * Time.fixedDeltaTime; break;
+                case ForceMode.Force: pendingVelocityChange += force * Time.fixedDeltaTime; break;
                 case ForceMode.Acceleration: pendingVelocityChange += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: pendingVelocityChange += force / mass; break;
+                case ForceMode.Impulse: pendingVelocityChange += force; break;
                 default: pendingVelocityChange += force; break;
             }
         }
@@ -45,7 +42,6 @@ namespace UnityEngine
         {
             velocity += pendingVelocityChange;
             pendingVelocityChange = Vector3.zero;
-            if (isKinematic) return;
             Vector3 d = velocity * dt;
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) d.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) d.y = 0;
@@ -76,8 +72,6 @@ namespace UnityEngine
         public float radius = 0.5f;
         protected override Vector3 Size => Vector3.one * radius * 2;
     }
-
-    public class CapsuleCollider : Collider { }
 
     public class MeshCollider : Collider { }
 

@@ -17,19 +17,12 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Material(string name) { this.name = name; }
-        public Material(Material source) { name = source.name; color = source.color; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material;
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials
-        {
-            get => material == null ? new Material[0] : new[] { material };
-            set => material = value.Length > 0 ? value[0] : null;
-        }
     }
 
     public class MeshRenderer : Renderer { }
@@ -42,14 +35,12 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public int positionCount;
         Vector3[] positions = new Vector3[0];
         public void SetPosition(int index, Vector3 position)
         {
             if (index >= positions.Length) Array.Resize(ref positions, index + 1);
             positions[index] = position;
         }
-        public Vector3 GetPosition(int index) => index < positions.Length ? positions[index] : Vector3.zero;
     }
 
     public class ParticleSystemRenderer : Renderer
@@ -67,20 +58,16 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
-    public enum LightType { Spot, Directional, Point }
-
     public class Light : Behaviour
     {
         public float intensity = 1;
         public Color color = Color.white;
-        public LightType type = LightType.Point;
     }
 
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
 
         public static Camera main
         {
@@ -123,7 +110,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public float pitch = 1;
-        public bool loop;
         public bool isPlaying { get; private set; }
 
         public void Play()

@@ -80,7 +80,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? rotation * t : t;
@@ -109,21 +108,11 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
-        public void LookAt(Vector3 target, Vector3 up)
-        {
-            if ((target - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(target - position, up);
-        }
     }
 
     public class RectTransform : Transform
     {
         public Vector2 anchorMin = Vector2.zero;
         public Vector2 anchorMax = Vector2.one;
-        public Vector2 anchoredPosition;
-        public Vector2 sizeDelta;
-        public Vector2 offsetMin, offsetMax;
     }
 }
