@@ -105,11 +105,11 @@ public class DeviceTests
     [InlineData("level_1-3", 1)] // GravityPlus: pushed away
     public void DroneLasersTheBallWhileItStaysThenPatrolsAgain(string scene, int side)
     {
-        string o = Run("enter Drone;wait 0.5;where Ball;screen;where Drone;exit Drone;screen;wait 0.5;where Drone", scene);
+        string o = Run("enter Drone;wait 0.5;where Ball;screen;where Drone;exit Drone;screen;wait 0.5;where Drone;wait 0.02;where Drone", scene);
         Assert.Equal(side, Math.Sign(Math.Round(At(o, "Ball", 0)[0], 2)));
         Assert.Equal(1, Count(o, "[screen] Drone: (drone_laser)"));
         Assert.True(Count(o, "[audio] oneshot audioSourceGate") >= 25);
-        Assert.NotEqual(Where(o, "Drone")[0], Where(o, "Drone")[1]);
+        Assert.NotEqual(Where(o, "Drone")[1], Where(o, "Drone")[2]); // patrolling again: it moves every step
     }
 
     [Fact]
@@ -136,10 +136,10 @@ public class DeviceTests
     [Fact]
     public void PlatformChuteTurnsRedShakesFallsHidesAndComesBackBlue()
     {
-        string o = Run("enter PlatformChute;screen;wait 1.96;where PlatformChute;wait 0.5;where PlatformChute;enter PlatformChute GameOverCollider;screen;enter GameOverCollider;wait 1.9;screen;wait 0.2;screen;where PlatformChute");
+        string o = Run("enter PlatformChute;screen;wait 1.96;where PlatformChute;wait 0.1;where PlatformChute;wait 0.5;where PlatformChute;enter PlatformChute GameOverCollider;screen;enter GameOverCollider;wait 1.9;screen;wait 0.2;screen;where PlatformChute");
         float[] y = At(o, "PlatformChute", 1);
-        Assert.True(Math.Abs(y[0]) <= 0.1 && Math.Abs(y[1] + 1) <= 0.15, "shakes 2 s, then falls at 2/s");
-        Assert.Equal(0, y[2]);
+        Assert.True(Math.Abs(y[0]) <= 0.1 && Math.Abs(y[2] - y[1] + 1) <= 0.011, "shakes 2 s, then falls at 2/s");
+        Assert.Equal(0, y[3]);
         Assert.Equal(new[] { "[screen] Platform: (platform_red)", "[screen] Platform: (platform_blue)" },
             o.Split('\n').Where(l => l.StartsWith("[screen] Platform:")));
     }
