@@ -184,7 +184,7 @@ static class Scenes
 
         var joystick = Go("Joystick");
         joystick.AddComponent<GUITexture>();
-        joystick.AddComponent<Joystick>();
+        joystick.AddComponent<Joystick>().touchPad = true;
         control.joystickLeft = relative.joystickLeft = joystick;
 
         var pivot = Go("CameraPivot", null, V(0, 1, 0));

@@ -306,7 +306,6 @@ public class Joystick : BallMonoBehaviour, IOnGame
     public void OnGame()
     {
         UpdateSensibilityJoystick();
-        ResetJoystick(); // position was computed with the old size (0/0 when switched from sensor to touch)
     }
 
 

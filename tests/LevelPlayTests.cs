@@ -70,14 +70,15 @@ public class LevelPlayTests
 
     // Drag of (100, 100) on the right half: yaw 100 × sensitivity × FACTOR_DPI (1 at 160 dpi) × 0.02,
     // pitch half that, minus unless inverted (the pivot starts at pitch 3); with no finger there the
-    // pivot yaws 5 × tilt per step (sensor) or 3 × joystick x per step (touch, chosen in the settings).
+    // pivot yaws 5 × tilt per step (sensor) or 3 × joystick x per step (touch, chosen in the settings,
+    // until the finger lifts).
     [Theory]
     [InlineData("", "touch 1500 500;touch 1600 600", "353.00 20.00")]
     [InlineData("player_inversion_camera=1;player_sensibility_camera=5", "touch 1500 500;touch 1600 600", "8.00 10.00")]
     [InlineData("", "touch 500 500;touch 600 600", "3.00 0.00")]
     [InlineData("", "tilt 0.2 0;wait 0.2", "3.00 10.00")]
     [InlineData("", "tilt 0.2 0;touch 1500 500;wait 0.2", "3.00 0.00")]
-    [InlineData("", "click buttonPause;click buttonSettings;wait 1;click checkBoxTouch;click buttonPlay;wait 1;touch 150 300;wait 0.2", "3.00 345.00")]
+    [InlineData("", "click buttonPause;click buttonSettings;wait 1;click checkBoxTouch;click buttonPlay;wait 1;touch 300 300;touch 150 300;wait 0.2;release;wait 1", "3.00 343.50")]
     public void CameraPivotTurnsByDragOrAutomatically(string prefs, string commands, string euler)
     {
         Assert.Matches(@"\[where\] CameraPivot \S+ \S+ \S+ " + euler + " ", Run(Play + commands + ";where CameraPivot", prefs));
