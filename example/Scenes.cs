@@ -510,6 +510,8 @@ static class Scenes
         foreach (var name in new[] { "textSettings", "textSensibilitySensor", "textSensibilityBall", "textSensibilityCamera" }) Txt(settings, name).Anim<UIScaleAnimation>();
         foreach (var name in new[] { "sliderSensor", "sliderBall", "sliderCamera" }) Sld(settings, name).Anim<UIScaleAnimation>();
         foreach (var name in new[] { "checkBoxSensor", "checkBoxTouch", "checkBoxInversionCamera" }) Tgl(settings, name).Anim<UIScaleAnimation>();
+        var gameplay = settings.AddComponent<ToggleGroup>(); // the sensor and touch radio boxes
+        foreach (var name in new[] { "checkBoxSensor", "checkBoxTouch" }) settings.transform.Find(name).GetComponent<Toggle>().group = gameplay;
         Btn(settings, "buttonRecalibrate", p.ButtonClickRecalibrate, "textRecalibrate").Anim<UIButtonAnimation>();
         Btn(settings, "buttonSoundMusic", p.ButtonClickSoundMusic).Anim<UIButtonAnimation>();
         Btn(settings, "buttonSoundAmbient", p.ButtonClickSoundAmbient).Anim<UIButtonAnimation>();

@@ -53,9 +53,10 @@ public class PauseAndTutorialTests
         Assert.DoesNotContain("player_sound", host.Prefs);
     }
 
-    // OnValueChanged switches only to the checked box's gameplay, and only when it differs.
+    // OnValueChanged switches only to the checked box's gameplay, and only when it differs; the sensor
+    // and touch boxes are radio boxes, so checking one unchecks the other.
     [Theory]
-    [InlineData("player_gameplay=0", "checkBoxTouch", "player_gameplay=1")]
+    [InlineData("player_gameplay=0", "checkBoxTouch;click checkBoxSensor", "player_gameplay=0")]
     [InlineData("player_gameplay=1", "checkBoxSensor", "player_gameplay=0")]
     [InlineData("player_gameplay=1", "checkBoxInversionCamera", "player_gameplay=1")]
     public void CheckedBoxSetsTheGameplay(string prefs, string box, string saved)

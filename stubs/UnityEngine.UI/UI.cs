@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.UI: Button (onClick, image), Image (sprite), Slider, Toggle (onValueChanged
-// fires when isOn changes) and ScrollRect; they hold state only.
+// fires when isOn changes; a toggle of a ToggleGroup turned on turns the group's others off) and
+// ScrollRect; they hold state only.
+using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -30,16 +32,37 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool on;
+        ToggleGroup inGroup;
+        public ToggleGroup group
+        {
+            get => inGroup;
+            set
+            {
+                inGroup?.toggles.Remove(this);
+                inGroup = value;
+                inGroup?.toggles.Add(this);
+            }
+        }
         public bool isOn
         {
             get => on;
             set
             {
                 if (on == value) return;
+                if (!value && inGroup != null && !inGroup.allowSwitchOff && !inGroup.toggles.Exists(t => t != this && t.on)) return;
                 on = value;
+                if (value && inGroup != null)
+                    foreach (var other in inGroup.toggles.ToArray())
+                        if (other != this) other.isOn = false;
                 onValueChanged.Invoke(value);
             }
         }
+    }
+
+    public class ToggleGroup : Behaviour
+    {
+        public bool allowSwitchOff;
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Slider : Selectable
