@@ -272,12 +272,9 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
 
     public void StopBumperGravitySound()
     {
-        if (BallPlayerPrefs.GetInstance().GetSoundAmbient())
+        if (audioSourceBumperGravity != null)
         {
-            if (audioSourceBumperGravity != null)
-            {
-                audioSourceBumperGravity.Stop();
-            }
+            audioSourceBumperGravity.Stop();
         }
     }
 

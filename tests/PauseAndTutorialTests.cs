@@ -70,10 +70,10 @@ public class PauseAndTutorialTests
     public void SoundButtonsStopAndRestartTheirSourcesAndSave()
     {
         using var host = new Host();
-        string output = Run(host, null, ToPause + "click buttonSettings;wait 1;click buttonSoundMusic;screen;click buttonSoundMusic;" +
+        string output = Run(host, null, "wait 10;enter BumperGravity;click buttonPause;wait 1;click buttonSettings;wait 1;click buttonSoundMusic;screen;click buttonSoundMusic;" +
             "click buttonSoundAmbient;screen;click buttonSoundAmbient;click buttonSoundMusic");
         string sounds = string.Join("\n", Lines(output, "[audio] stop").Concat(Lines(output, "[audio] play")).Concat(Lines(output, "[screen] buttonSound")));
-        foreach (string line in new[] { "stop audioSourceMusic2", "stop audioSourceAmbient", "stop audioSourceSpeedBall",
+        foreach (string line in new[] { "stop audioSourceMusic2", "stop audioSourceAmbient", "stop audioSourceSpeedBall", "stop audioSourceBumperGravity",
             "buttonSoundMusic: [sound_music_off]", "buttonSoundAmbient: [sound_ambient_off]" })
             Assert.Contains(line, sounds);
         Assert.Equal(2, Lines(output, "[audio] play audioSourceMusic2").Length);
