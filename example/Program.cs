@@ -125,6 +125,8 @@ static class Program
             if (sprite != null && sprite.enabled && sprite.sprite != null) Show($"[{sprite.sprite.name}]");
             var renderer = g.GetComponent<Renderer>();
             if (renderer != null && !(renderer is SpriteRenderer) && renderer.enabled && renderer.material != null) Show($"({renderer.material.name})");
+            var light = g.GetComponent<Light>();
+            if (light != null && light.enabled) Console.WriteLine("[light] " + g.name);
         }
     }
 

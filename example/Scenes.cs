@@ -27,7 +27,8 @@ static class Scenes
         if (scene == "start_game") StartGame();
         else if (scene == "select_level") SelectLevel();
         else if (m.Success && l == 0 && world.ValueKind != JsonValueKind.Undefined) Hub(world);
-        else if (m.Success && level.ValueKind != JsonValueKind.Undefined) Level(w, l, level.GetProperty("nbMiniStars").GetInt32());
+        else if (m.Success && level.ValueKind != JsonValueKind.Undefined)
+            Level(w, l, level.GetProperty("nbMiniStars").GetInt32(), l == world.GetProperty("levels").EnumerateArray().Max(Number));
         else Console.WriteLine("[scene] no scene named " + scene);
     }
 
@@ -37,7 +38,7 @@ static class Scenes
     static int Number(JsonElement e) => e.GetProperty("number").GetInt32();
 
     // GameManager first (its Awake sets up the data the others read), its prefabs, then AudioManager.
-    static void Manager(Type type, int world = -1, int level = -1)
+    static GameManager Manager(Type type, int world = -1, int level = -1)
     {
         var gm = Go("GameManager").AddComponent<GameManager>();
         gm.startGameScene = type;
@@ -64,6 +65,7 @@ static class Scenes
             if (f.Name is "audioSourceMusic2" or "audioSourceAmbient" or "audioSourceStartGame") source.volume = 0;
             f.SetValue(am, source);
         }
+        return gm;
     }
 
     static void StartGame()
@@ -299,9 +301,10 @@ static class Scenes
         if (Worlds().Any(x => Number(x) == w + 1)) Gate("GateWorld_" + (w + 1), V(0, 0, 70), world: w + 1).m_gateWorld.showAds = true;
     }
 
-    static void Level(int w, int l, int miniStars)
+    // A world's last level is a dark scene: the head's spotlight lights inside the ball.
+    static void Level(int w, int l, int miniStars, bool dark)
     {
-        Manager(Type.Level, w, l);
+        Manager(Type.Level, w, l).isNoLightingScene = dark;
         var (ball, control, target) = Stage();
         for (int i = 1; i <= miniStars; i++)
         {

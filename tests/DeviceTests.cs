@@ -163,11 +163,16 @@ public class DeviceTests
         Assert.True(o.LastIndexOf("GAME") < o.LastIndexOf("[where] Gate/GateParticle/particles"));
     }
 
-    [Fact]
-    public void HeadZoneClosesAnOpenHeadAndOpensItAgain()
+    // The head's spotlight lights while the head is open (two of the three screens), in the dark level
+    // only (a world's last).
+    [Theory]
+    [InlineData("level_1-1", 0)]
+    [InlineData("level_1-3", 2)]
+    public void HeadZoneClosesAnOpenHeadAndOpensItAgain(string scene, int lit)
     {
-        string o = Run("enter HeadZoneCollider;exit HeadZoneCollider;wait 1;enter HeadZoneCollider;wait 1");
+        string o = Run("screen;enter HeadZoneCollider;screen;exit HeadZoneCollider;wait 1;enter HeadZoneCollider;wait 1;screen", scene);
         Assert.Equal(2, Count(o, "[audio] oneshot audioSourceHead")); // opened at GAME, closed, opened
+        Assert.Equal(lit, Count(o, "[light] SpotLightHead"));
     }
 
     [Fact]
