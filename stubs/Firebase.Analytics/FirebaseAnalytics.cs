@@ -11,15 +11,12 @@ namespace Firebase.Analytics
         internal readonly object value;
         public Parameter(string name, string value) { this.name = name; this.value = value; }
         public Parameter(string name, long value) { this.name = name; this.value = value; }
-        public Parameter(string name, double value) { this.name = name; this.value = value; }
     }
 
     public static class FirebaseAnalytics
     {
         public static void SetAnalyticsCollectionEnabled(bool enabled) { }
         public static void LogEvent(string name) => LogEvent(name, new Parameter[0]);
-        public static void LogEvent(string name, string parameterName, string parameterValue) =>
-            LogEvent(name, new Parameter(parameterName, parameterValue));
         public static void LogEvent(string name, params Parameter[] parameters) =>
             Console.WriteLine(string.Join(" ", new[] { "[analytics] " + name }.Concat(parameters.Select(p => p.name + "=" + p.value))));
     }

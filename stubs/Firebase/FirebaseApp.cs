@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableDisabled, UnavailableInvalid, UnavailableMissing, UnavailablePermission, UnavailableUpdating, UnavailableUpdaterequired, UnavailableOther }
+    public enum DependencyStatus { Available, UnavailableOther }
 
     public static class FirebaseApp
     {

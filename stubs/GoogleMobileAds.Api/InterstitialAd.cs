@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads service (not rebuilt): an InterstitialAd loads at once
 // (OnAdLoaded); Show raises OnAdOpening then OnAdClosed; each step prints `[ads] ...`.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -14,8 +13,7 @@ namespace GoogleMobileAds.Api
     {
         public class Builder
         {
-            readonly List<string> devices = new List<string>();
-            public Builder AddTestDevice(string deviceId) { devices.Add(deviceId); return this; }
+            public Builder AddTestDevice(string deviceId) => this;
             public AdRequest Build() => new AdRequest();
         }
     }

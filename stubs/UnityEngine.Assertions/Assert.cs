@@ -1,8 +1,6 @@
-// Stand-in for UnityEngine.Assertions: the scripts import the namespace; only this holder is needed.
+// Stand-in for UnityEngine.Assertions: the scripts import the namespace and call nothing in it; a
+// namespace with no type does not reach the compiled stand-ins, so this holder stays, empty.
 namespace UnityEngine.Assertions
 {
-    public static class Assert
-    {
-        public static void IsTrue(bool condition) { if (!condition) Debug.LogError("Assertion failed"); }
-    }
+    public static class Assert { }
 }

@@ -22,14 +22,11 @@ namespace UnityEngine.Events
                 : d).ToList();
             return copy;
         }
-
-        public void RemoveAllListeners() => listeners.Clear();
     }
 
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke()
         {
             foreach (UnityAction a in listeners.ToArray()) Engine.Guard(() => a());
@@ -39,7 +36,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg)
         {
             foreach (UnityAction<T0> a in listeners.ToArray()) Engine.Guard(() => a(arg));

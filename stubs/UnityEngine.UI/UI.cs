@@ -6,10 +6,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Graphic : Behaviour { }
 
     public class Image : Graphic
     {
@@ -67,8 +64,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
         public float minValue;
         public float maxValue = 1;
         float current;
@@ -80,7 +75,6 @@ namespace UnityEngine.UI
                 float v = Mathf.Clamp(value, minValue, maxValue);
                 if (v == current) return;
                 current = v;
-                onValueChanged.Invoke(v);
             }
         }
     }

@@ -10,7 +10,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string name;
-        public float length { get; internal set; }
         public bool IsName(string n) => name == n;
     }
 
@@ -35,7 +34,6 @@ namespace UnityEngine
         [NoClone] State current;
         [NoClone] float stateTime;
         [NoClone] int eventsFired;
-        public float speed = 1;
 
         // The host: declares a state (the first declared is entered on the animator's first frame).
         public Animator AddState(string name, float length = 0, string next = null, params (float time, string method)[] events)
@@ -84,7 +82,7 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray()) b.OnStateEnter(this, Info(next), 0);
         }
 
-        static AnimatorStateInfo Info(State s) => new AnimatorStateInfo { name = s.name, length = s.length };
+        static AnimatorStateInfo Info(State s) => new AnimatorStateInfo { name = s.name };
 
         void IStep.Step(float dt)
         {
@@ -94,7 +92,7 @@ namespace UnityEngine
                 EnterState(states[0]);
             }
             State state = current;
-            stateTime += dt * speed;
+            stateTime += dt;
             while (eventsFired < state.events.Length && state.events[eventsFired].time <= stateTime + 1e-5f && current == state)
                 gameObject.SendMessage(state.events[eventsFired++].method);
             if (current == state && state.length > 0 && stateTime >= state.length - 1e-5f && state.next != null) Enter(state.next);

@@ -98,7 +98,6 @@ namespace UnityEngine
         public static void Register(string path, Object obj) => loaded[path] = obj;
 
         public static Object Load(string path) => Load(path, null);
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
             string key = path + "|" + type?.Name;
@@ -115,7 +114,6 @@ namespace UnityEngine
             if (type == typeof(TextAsset) || (type == null && text)) asset = new TextAsset { name = name, text = System.IO.File.ReadAllText(file) };
             else if (type == typeof(Material) || (type == null && Path.GetExtension(file) == ".mat")) asset = new Material(name);
             else if (type == null || type == typeof(Sprite) || type == typeof(Object)) asset = new Sprite(name);
-            else if (type == typeof(Texture) || type == typeof(Texture2D)) asset = new Texture2D { name = name };
             else return null;
             return loaded[key] = asset;
         }

@@ -361,7 +361,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(Coroutine co) { if (co != null) co.stopped = true; }
         internal static void StopCoroutine(IEnumerator routine)
         {
             foreach (var co in coroutines) if (co.stack.Contains(routine)) co.stopped = true;
@@ -372,6 +371,5 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.FrameTime;
         public static float fixedDeltaTime => Engine.FrameTime;
-        public static float time => (float)Engine.time;
     }
 }

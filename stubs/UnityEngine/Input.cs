@@ -26,7 +26,6 @@ namespace UnityEngine
         public static Vector3 acceleration { get; set; } = new Vector3(0, 0, -1);
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount => touchList.Count;
-        public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index) => touchList[index];
         public static bool GetKeyUp(string name) => keysThisFrame.Contains(name);
         public static float GetAxis(string axis) => 0;

@@ -55,9 +55,8 @@ namespace UnityEngine
         bool isEnabled = true;
         public bool enabled { get => isEnabled; set => isEnabled = value; }
         public bool isTrigger;
-        public Vector3 center;
         protected virtual Vector3 Size => Vector3.one;
-        public Bounds bounds => new Bounds(transform.position, Vector3.Scale(Size, transform.lossyScale));
+        public Bounds bounds => new Bounds(transform.position, Size);
         public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
     }
 
@@ -79,8 +78,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -143,7 +140,7 @@ namespace UnityEngine
                 if (Usable(c) && c.bounds.IntersectRay(ray, out float d) && d <= best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hit = new RaycastHit { collider = c };
                 }
             return hit.collider != null;
         }

@@ -5,7 +5,6 @@ using System;
 namespace UnityEngine
 {
     public class Texture : Object { }
-    public class Texture2D : Texture { }
 
     public class Sprite : Object
     {
@@ -15,7 +14,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Material(string name) { this.name = name; }
     }
 
@@ -30,7 +28,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class LineRenderer : Renderer
@@ -52,17 +49,11 @@ namespace UnityEngine
     {
         public float startSpeed = 5;
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; } = true;
-        public void Play(bool withChildren = true) => isPlaying = true;
-        public void Pause(bool withChildren = true) => isPlaying = false;
-        public void Stop() => isPlaying = false;
+        public void Play(bool withChildren = true) { }
+        public void Pause(bool withChildren = true) { }
     }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1;
-        public Color color = Color.white;
-    }
+    public class Light : Behaviour { }
 
     public class Camera : Behaviour
     {
@@ -110,18 +101,9 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public float pitch = 1;
-        public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            isPlaying = true;
-            Console.WriteLine("[audio] play " + name);
-        }
-        public void Stop()
-        {
-            isPlaying = false;
-            Console.WriteLine("[audio] stop " + name);
-        }
+        public void Play() => Console.WriteLine("[audio] play " + name);
+        public void Stop() => Console.WriteLine("[audio] stop " + name);
         public void PlayOneShot(AudioClip clip) => Console.WriteLine("[audio] oneshot " + name);
     }
 }
