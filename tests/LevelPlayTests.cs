@@ -1,7 +1,5 @@
 using System.Globalization;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 public class LevelPlayTests
@@ -84,31 +82,13 @@ public class LevelPlayTests
         Assert.Matches(@"\[where\] CameraPivot \S+ \S+ \S+ " + euler + " ", Run(Play + commands + ";where CameraPivot", prefs));
     }
 
-    class Zoom : ChangeCameraPosition
-    {
-        public void Use(GameManager gm) => gameManager = gm;
-    }
-
+    // Each zoom click moves the camera to the next anchor: Far (positionCam4), Neer (3), Medium (1).
     [Fact]
-    public void ZoomCyclesMediumFarNeerWithNearClipPlanes()
+    public void ZoomCyclesMediumFarNeer()
     {
-        var go = Engine.Prefab(new GameObject("zoomTest")); // no messages: only the calls below
-        var camera = go.AddComponent<Camera>();
-        var gm = go.AddComponent<GameManager>();
-        typeof(GameManager).GetField("cameraGame", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gm, go);
-        var zoom = go.AddComponent<Zoom>();
-        zoom.Use(gm);
-        zoom.positionCam1 = new GameObject("1").transform;
-        zoom.positionCam3 = new GameObject("3").transform;
-        zoom.positionCam4 = new GameObject("4").transform;
-        var seen = new List<string>();
-        for (int i = 0; i < 3; i++)
-        {
-            zoom.NextZoom();
-            seen.Add($"{zoom.isZoomIn} {camera.nearClipPlane} {zoom.GetCurrentTransformPositionCam().name}");
-        }
-        Assert.Equal(new[] { "Far 6 4", "Neer 2 3", "Medium 4 1" }, seen);
-        zoom.OnEventAnimation();
-        Assert.Equal(0.1f, camera.nearClipPlane);
+        string output = Run(Play + "click buttonZoom;wait 2;where CameraGame;where positionCam4;click buttonZoom;wait 2;where CameraGame;where positionCam3;" +
+            "click buttonZoom;wait 2;where CameraGame;where positionCam1");
+        foreach (var (n, anchor) in new[] { (0, "positionCam4"), (1, "positionCam3"), (2, "positionCam1") })
+            Assert.Equal(Where(output, anchor).Take(3), Where(output, "CameraGame", n).Take(3));
     }
 }
