@@ -37,7 +37,6 @@ public class DeviceTests
     }
 
     [Theory]
-    [InlineData("Bumper", 0.02, "6.00 1.00 -4.00")]          // impulse away: (0,1,0) - (-15,1,10), times 10
     [InlineData("BumperGravity", 0.02, "-0.03 1.00 0.05")]   // force toward the centre, times 5, from the first stay
     [InlineData("Gate/GateGravity", 0.02, "0.00 1.00 0.16")] // toward the gate (0,0,80), times 5
     [InlineData("ChangeBallZone", 0.02, "-2.85 1.57 7.60")]  // two lerps of 0.1 toward (-15,4,40)

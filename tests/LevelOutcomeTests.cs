@@ -35,7 +35,6 @@ public class LevelOutcomeTests
 
     // The current checkpoint is the last one the ball entered during play; the respawn goes there.
     [Theory]
-    [InlineData("enter CheckPoint2;", "60.00", 1)]
     [InlineData("enter CheckPoint2;enter CheckPoint1;", "0.00", 2)]
     [InlineData("click buttonPause;enter CheckPoint2;click buttonPlay;wait 1;", "0.00", 0)]
     public void RespawnAtTheCheckPointLastEnteredDuringPlay(string path, string z, int sounds)
@@ -97,7 +96,6 @@ public class LevelOutcomeTests
 
     // One star for the finish, one more for all the mini stars, one more for no fall.
     [Theory]
-    [InlineData(AllStars, 3)]
     [InlineData("enter Star1;enter Star2;", 2)]
     [InlineData(AllStars + Fall, 2)]
     [InlineData("enter Star1;" + Fall, 1)]

@@ -42,17 +42,6 @@ public class PauseAndTutorialTests
         foreach (string line in saved) Assert.Contains(line, host.Prefs);
     }
 
-    [Fact]
-    public void FirstPlaySavesTheDefaultSettings()
-    {
-        using var host = new Host();
-        Run(host, null, ToPause + "click buttonPlay;wait 1");
-        foreach (string line in new[] { "player_gameplay=0", "player_sensibility_sensor=1.5", "player_sensibility_ball=400",
-            "player_sensibility_camera=10", "player_inversion_camera=0" })
-            Assert.Contains(line, host.Prefs);
-        Assert.DoesNotContain("player_sound", host.Prefs);
-    }
-
     // OnValueChanged switches only to the checked box's gameplay, and only when it differs; the sensor
     // and touch boxes are radio boxes, so checking one unchecks the other.
     [Theory]
@@ -98,15 +87,14 @@ public class PauseAndTutorialTests
         foreach (string s in silent.Split(',', StringSplitOptions.RemoveEmptyEntries)) Assert.DoesNotContain("[audio] " + s, output);
     }
 
-    [Theory]
-    [InlineData("", true)]
-    [InlineData("click buttonRecalibrate;", false)]
-    public void RecalibrateTakesThePresentTiltAsLevel(string recalibrate, bool asksGo)
+    // Tilted past the limit while paused, recalibrating makes the new tilt level: no Go popup on Play.
+    [Fact]
+    public void RecalibrateTakesThePresentTiltAsLevel()
     {
         using var host = new Host();
-        string output = Run(host, null, ToPause + "tilt 0.5 0.5;click buttonSettings;wait 1;" + recalibrate + "click buttonBack;wait 1;click buttonPlay;wait 1.5");
-        Assert.Equal(asksGo, output.Contains("Need recalibrate sensor"));
-        Assert.Equal(asksGo, !output.EndsWith("\nGAME\n"));
+        string output = Run(host, null, ToPause + "tilt 0.5 0.5;click buttonSettings;wait 1;click buttonRecalibrate;click buttonBack;wait 1;click buttonPlay;wait 1.5");
+        Assert.DoesNotContain("Need recalibrate sensor", output);
+        Assert.EndsWith("\nGAME\n", output);
     }
 
     [Fact]

@@ -55,6 +55,7 @@ public class SavedDataTests
         foreach (string saved in new[] { "player_sensibility_sensor=1.5", "player_sensibility_ball=400", "player_sensibility_camera=10",
                      "player_gameplay=0", "player_inversion_camera=0" })
             Assert.Contains(saved, prefs);
+        Assert.DoesNotContain("player_sound", prefs);
         Assert.Contains("[audio] play audioSourceMusic2", output);
         Assert.Contains("[audio] play audioSourceSpeedBall", output);
     }
