@@ -31,7 +31,11 @@ public class GateParticle : BallMonoBehaviour,IOnPause, IOnGame{
 	}
 
 	public void OnPause(){
-		for (int i = 0; i < m_particles.Length; i++) m_particles[i].gameObject.SetActive(false);
+		if (m_particles != null) {
+			for (int i = 0; i < m_particles.Length; i++) {
+				m_particles[i].gameObject.SetActive(false);
+			}
+		}
 	}
 
 	public void OnGame(){
