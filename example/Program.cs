@@ -1,6 +1,6 @@
 // The console host that plays the Unity player's part: it loads the first scene (default
 // start_game), then reads the player's commands from standard input, one a line, and turns them
-// into frames, input, clicks and contacts (DESIGN.md, "Host"). It ends at the end of the input or
+// into frames, input, clicks and contacts (README.md, "Start"). It ends at the end of the input or
 // when the game quits.
 using System;
 using System.Collections.Generic;

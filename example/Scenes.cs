@@ -1,5 +1,5 @@
 // The console host that plays the Unity player's part: builds each scene in code, as the Unity
-// scenes and prefabs would lay it out (DESIGN.md, "Scenes"): start_game, select_level, world_W and
+// scenes and prefabs would lay it out: start_game, select_level, world_W and
 // level_W-0 (world W's hub), and level_W-L, one layout for every level of worlds.json.
 using System;
 using System.IO;
