@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI: Button (onClick, image), Image (sprite), Slider, Toggle (onValueChanged
-// fires when isOn changes; a toggle of a ToggleGroup turned on turns the group's others off) and
-// ScrollRect; they hold state only.
+// fires when isOn changes; a toggle of a ToggleGroup turned on turns the group's others off, and the
+// group's only toggle on stays on, as with switch-off not allowed) and ScrollRect; they hold state only.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -46,7 +46,7 @@ namespace UnityEngine.UI
             set
             {
                 if (on == value) return;
-                if (!value && inGroup != null && !inGroup.allowSwitchOff && !inGroup.toggles.Exists(t => t != this && t.on)) return;
+                if (!value && inGroup != null && !inGroup.toggles.Exists(t => t != this && t.on)) return;
                 on = value;
                 if (value && inGroup != null)
                     foreach (var other in inGroup.toggles.ToArray())
@@ -58,7 +58,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : Behaviour
     {
-        public bool allowSwitchOff;
         internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
