@@ -28,6 +28,7 @@ public class Drone : BallMonoBehaviour
     private int destPoint;
 
     bool ballIsThere = false;
+    IEnumerator launchProjectiles;
 
     //end setting Drone Patrol
 
@@ -96,7 +97,7 @@ public class Drone : BallMonoBehaviour
             ballIsThere = false;
             gameObject.GetComponent<LineRenderer>().enabled = false;
             gameManager.GetCameraGame().GetComponent<CameraShake>().shake = 0;
-            StopCoroutine(LaunchProjectiles());
+            if (launchProjectiles != null) StopCoroutine(launchProjectiles);
         }
 
         if ((agent.enabled == true) && (patrolInProgress == true) && (!agent.pathPending) &&
@@ -122,7 +123,7 @@ public class Drone : BallMonoBehaviour
 
         // Choose a random point in the array as the next destination.
         //Mettre 1 à la place de 0 pour enlever la position de spawn soit "Points 0" dans la liste de point.
-        destPoint = UnityEngine.Random.Range(1, points.Length);
+        destPoint = points.Length > 1 ? UnityEngine.Random.Range(1, points.Length) : 0;
     }
 
     public void OnTriggerEnter(Collider otherTrigger)
@@ -140,7 +141,8 @@ public class Drone : BallMonoBehaviour
 
             if (Mode == boolType.Shoot)
             {
-                StartCoroutine(LaunchProjectiles());
+                launchProjectiles = LaunchProjectiles();
+                StartCoroutine(launchProjectiles);
             }
         }
     }
@@ -170,7 +172,7 @@ public class Drone : BallMonoBehaviour
             ballIsThere = false;
             gameObject.GetComponent<LineRenderer>().enabled = false;
             gameManager.GetCameraGame().GetComponent<CameraShake>().shake = 0;
-            StopCoroutine(LaunchProjectiles());
+            if (launchProjectiles != null) StopCoroutine(launchProjectiles);
             if (patrolActiveOnStart == true)
             {
                 agent.enabled = true;
@@ -187,8 +189,8 @@ public class Drone : BallMonoBehaviour
             var ball =
                 Object.Instantiate(Resources.Load("ProjectileTowerDrone")) as
                     GameObject;
-            ball.transform.parent = GameObject.Find("Drone").transform;
-            ball.transform.position = GameObject.Find("FirePoint").transform.position;
+            ball.transform.parent = transform;
+            ball.transform.position = goFirePoint.transform.position;
             ball.GetComponent<Rigidbody>().AddForce((-lineRendererDirection) * shootPuissance, ForceMode.Impulse);
             yield return new WaitForSeconds(intervallShoot);
         }

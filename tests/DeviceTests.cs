@@ -114,9 +114,12 @@ public class DeviceTests
     [Fact]
     public void DroneShootsEveryTwoSecondsAndAProjectileExplodesWhenItHits()
     {
-        string o = Run("enter Drone;hit ProjectileTowerDrone(Clone);where ProjectileTowerDrone(Clone)/particlesExplose;wait 0.1;where Drone/ProjectileTowerDrone(Clone);wait 2;where Drone/ProjectileTowerDrone(Clone)");
+        const string Hit = "hit ProjectileTowerDrone(Clone);wait 0.1;";
+        string o = Run("enter Drone;hit ProjectileTowerDrone(Clone);where ProjectileTowerDrone(Clone)/particlesExplose;wait 0.1;where Drone/ProjectileTowerDrone(Clone);wait 2;where Drone/ProjectileTowerDrone(Clone);"
+            + Hit + "exit Drone;enter Drone;" + Hit + "wait 2;" + Hit + "where Drone/ProjectileTowerDrone(Clone)");
         Assert.Single(Where(o, "ProjectileTowerDrone(Clone)/particlesExplose"));
-        Assert.Contains("[where] no active object Drone/ProjectileTowerDrone(Clone)", o);
+        // Leaving and coming back within the interval leaves one firing loop: one shot at 2 s, hit, none left.
+        Assert.Equal(2, Count(o, "[where] no active object Drone/ProjectileTowerDrone(Clone)"));
         Assert.Single(Where(o, "Drone/ProjectileTowerDrone(Clone)"));
     }
 
