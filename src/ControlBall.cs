@@ -9,6 +9,7 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
     IOnLoading, IOnEventAnimation
 {
     private Vector3 previousPosition;
+    private Vector3 startPosition;
     private Vector3 lastVelocityWhenPause;
 
     public Vector3 move = Vector3.zero;
@@ -58,6 +59,7 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
         base.Start();
         circ = 2 * Mathf.PI * this.GetComponent<Collider>().bounds.extents.x;
         previousPosition = transform.position;
+        startPosition = transform.position;
         gameManager.SetOnPauseListener(this);
         gameManager.SetOnGameListener(this);
         gameManager.SetOnPreGameListener(this);
@@ -339,11 +341,14 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
             
             if (canRespawn)
             {
-                transform.DOMove(gameManager.GetCheckPointManager().currentCheckPoint.GetComponent<CheckPoint>()
-                    .positionCheckPoint.position, 1f);
+                GameObject checkPoint = gameManager.GetCheckPointManager().currentCheckPoint;
+                Vector3 respawnPosition = checkPoint != null
+                    ? checkPoint.GetComponent<CheckPoint>().positionCheckPoint.position
+                    : startPosition;
+                transform.DOMove(respawnPosition, 1f);
                 GetComponent<Rigidbody>().velocity = Vector3.zero;
                 GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-                previousPosition = Vector3.zero;
+                previousPosition = respawnPosition;
                 Vector3 rotationEuler = new Vector3(0f, 0f, 0f);
                 transform.rotation = Quaternion.Euler(rotationEuler);
             }
