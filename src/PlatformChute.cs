@@ -75,7 +75,7 @@ public class PlatformChute : BallMonoBehaviour,IOnDestroyBall {
 		}
 		
 		GetComponent<BoxCollider>().enabled=true;
-		transform.position = originalPos;
+		transform.localPosition = originalPos;
 		
 		InitPlatformMaterial ();
 		timeShake = 2.0f;
