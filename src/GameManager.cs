@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour {
 		canvasPresent.GetComponent<CanvasPresent>().HideTabbar();
 	}
 
-	void FixedUpdate () {
+	void Update () {
 		// Quit event for Android
 		if(Input.GetKeyUp("escape") && IsGame()) {
 			CreatePopupQuit();

@@ -52,7 +52,7 @@ public class LevelPanel : BallMonoBehaviour {
 
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		if (Input.touchCount > 0) {
 
 			if (Input.GetTouch (0).phase == TouchPhase.Began) {

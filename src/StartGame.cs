@@ -29,7 +29,7 @@ public class StartGame : BallMonoBehaviour
         yield return new WaitForSeconds(waitBeforeTurbulence);
     }
     
-    void FixedUpdate()
+    void Update()
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         if (!isStartGameClicked)
