@@ -92,10 +92,10 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
     void Update()
     {
         AudioSource as1 = GetMusicAudioSource();
-        fade(as1, mStateFadeMusic, mMinVolumeMusic, mMaxVolumeMusic, mDeltaMinVolumeMusic, mDeltaMaxVolumeMusic);
-        fade(audioSourceAmbient, mStateFadeAmbient, mMinVolumeAmbient, mMaxVolumeAmbient, mDeltaMinVolumeAmbient, mDeltaMaxVolumeAmbient);
-        fade(audioSourceStartGame, mStateFadeStartGame, mMinVolumeStartGame, mMaxVolumeStartGame, mDeltaMinVolumeStartGame, mDeltaMaxVolumeStartGame);
-        fade(audioSourceGate, mStateFadeGate, mMinVolumeGate, mMaxVolumeGate, mDeltaMinVolumeGate, mDeltaMaxVolumeGate);
+        fade(as1, ref mStateFadeMusic, mMinVolumeMusic, mMaxVolumeMusic, mDeltaMinVolumeMusic, mDeltaMaxVolumeMusic);
+        fade(audioSourceAmbient, ref mStateFadeAmbient, mMinVolumeAmbient, mMaxVolumeAmbient, mDeltaMinVolumeAmbient, mDeltaMaxVolumeAmbient);
+        fade(audioSourceStartGame, ref mStateFadeStartGame, mMinVolumeStartGame, mMaxVolumeStartGame, mDeltaMinVolumeStartGame, mDeltaMaxVolumeStartGame);
+        fade(audioSourceGate, ref mStateFadeGate, mMinVolumeGate, mMaxVolumeGate, mDeltaMinVolumeGate, mDeltaMaxVolumeGate);
     }
 
     public void OnGame()
@@ -366,7 +366,7 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
         }
     }
 
-    void fade(AudioSource audioSource, StateFade stateFade, float min, float max, float deltaMin, float deltaMax) {
+    void fade(AudioSource audioSource, ref StateFade stateFade, float min, float max, float deltaMin, float deltaMax) {
         if(stateFade == StateFade.NONE) {
             return;
         }

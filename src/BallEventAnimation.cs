@@ -53,7 +53,7 @@ public class BallEventAnimation : BallMonoBehaviour
 
     public void Cancel() 
     {
-        if(!IsLast()) {
+        if(listMoveCamera != null && listMoveCamera.Length > 0 && !IsLast()) {
             CancelInvoke("NextPosition");
             gameManager.GetCameraGame().transform.DOKill();  
             currentIndexListLookAt = listMoveCamera.Length - 1;

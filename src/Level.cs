@@ -105,9 +105,7 @@ public class Level
 
 		if (Config.DEV_MODE) {
 			isOpen = World.StatusOpen.Opened;
-		}
-
-		if (statusOpen == World.StatusOpen.Opened) {
+		} else if (statusOpen == World.StatusOpen.Opened) {
 			isOpen = statusOpen;
 		} else if (statusOpen == World.StatusOpen.Opening) {
 			isOpen = statusOpen;

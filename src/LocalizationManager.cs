@@ -36,6 +36,7 @@ public class LocalizationManager {
 			} 
 		} catch(Exception e) {
 			Debug.Log(e.Message);
+			localizedText = new Dictionary<string, string>();
 			LoadLocalizedText(sDefaultFileNameEN);
 		}
 	}

@@ -406,6 +406,11 @@ public class PopupPause : BallPopup
     public void ButtonClickBack()
     {
         audioManager.PlayButtonPopupSound();
+        BallPlayerPrefs.GetInstance().SetSensibilitySensor((float)sliderSensor.value);
+        BallPlayerPrefs.GetInstance().SetSensibilityBall((float)sliderBall.value);
+        BallPlayerPrefs.GetInstance().SetSensibilityCamera((float)sliderCamera.value);
+        BallPlayerPrefs.GetInstance().SetInversionCamera(checkBoxInversionCamera.isOn);
+        BallPlayerPrefs.GetInstance().SetGameplay(gameplay);
         HideSettings();
         Invoke("ShowPause", 0.5f);
         visiblePopup = POPUP_PAUSE;
