@@ -91,8 +91,8 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
     // Update is called once per frame
     void Update()
     {
-        AudioSource as1 = GetMusicAudioSource();
-        fade(as1, ref mStateFadeMusic, mMinVolumeMusic, mMaxVolumeMusic, mDeltaMinVolumeMusic, mDeltaMaxVolumeMusic);
+        AudioSource musicSource = GetMusicAudioSource();
+        fade(musicSource, ref mStateFadeMusic, mMinVolumeMusic, mMaxVolumeMusic, mDeltaMinVolumeMusic, mDeltaMaxVolumeMusic);
         fade(audioSourceAmbient, ref mStateFadeAmbient, mMinVolumeAmbient, mMaxVolumeAmbient, mDeltaMinVolumeAmbient, mDeltaMaxVolumeAmbient);
         fade(audioSourceStartGame, ref mStateFadeStartGame, mMinVolumeStartGame, mMaxVolumeStartGame, mDeltaMinVolumeStartGame, mDeltaMaxVolumeStartGame);
         fade(audioSourceGate, ref mStateFadeGate, mMinVolumeGate, mMaxVolumeGate, mDeltaMinVolumeGate, mDeltaMaxVolumeGate);
@@ -142,9 +142,9 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
     }
 
     void DecreaseVolume() {
-        AudioSource as1 = GetMusicAudioSource();
-        if(as1 != null) {
-            as1.volume = mDefaultVolumeMusic / 2;
+        AudioSource musicSource = GetMusicAudioSource();
+        if(musicSource != null) {
+            musicSource.volume = mDefaultVolumeMusic / 2;
         }
         if(audioSourceAmbient != null) {
             audioSourceAmbient.volume = mDefaultVolumeAmbient / 2;
@@ -152,9 +152,9 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
     }
 
     void DefaultVolume() {
-        AudioSource as1 = GetMusicAudioSource();
-        if(as1 != null) {
-            as1.volume = mDefaultVolumeMusic;
+        AudioSource musicSource = GetMusicAudioSource();
+        if(musicSource != null) {
+            musicSource.volume = mDefaultVolumeMusic;
         }
         if(audioSourceAmbient != null) {
             audioSourceAmbient.volume = mDefaultVolumeAmbient;
@@ -167,19 +167,19 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
 
     public void PlayMusicSound()
     {
-        AudioSource as1 = GetMusicAudioSource();
-        if(as1 != null && !mMusicLaunched && BallPlayerPrefs.GetInstance().GetSoundMusic()) {
-            as1.Play();
+        AudioSource musicSource = GetMusicAudioSource();
+        if(musicSource != null && !mMusicLaunched && BallPlayerPrefs.GetInstance().GetSoundMusic()) {
+            musicSource.Play();
             mMusicLaunched = true;
-            mDefaultVolumeMusic = as1.volume;
+            mDefaultVolumeMusic = musicSource.volume;
         }
     }
 
     public void StopMusicSound()
     {
-        AudioSource as1 = GetMusicAudioSource();
-        if(as1 != null) {
-            as1.Stop();
+        AudioSource musicSource = GetMusicAudioSource();
+        if(musicSource != null) {
+            musicSource.Stop();
             mMusicLaunched = false;
         }
     }

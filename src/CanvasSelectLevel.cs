@@ -67,9 +67,9 @@ public class CanvasSelectLevel : BallMonoBehaviour, IStateMachine {
         uiWorlds.Clear();
         for (int i = 0; i < this.scrollbarWorldsContent.transform.childCount; i++)
         {
-            Transform transform = scrollbarWorldsContent.transform.GetChild(i);
+            Transform child = scrollbarWorldsContent.transform.GetChild(i);
 
-            UIWorld uIWorld = transform.GetComponent<UIWorld>();
+            UIWorld uIWorld = child.GetComponent<UIWorld>();
             uIWorld.RefreshStatsMachines();
             uiWorlds.Add(uIWorld);
         }
@@ -95,12 +95,12 @@ public class CanvasSelectLevel : BallMonoBehaviour, IStateMachine {
         uiLevels.Clear();
         for (int i = 0; i < this.scrollbarLevelsContent.transform.childCount; i++)
         {
-            Transform transform = scrollbarLevelsContent.transform.GetChild(i);
+            Transform child = scrollbarLevelsContent.transform.GetChild(i);
 
-            UILevel uILevel = transform.GetComponent<UILevel>();
+            UILevel uILevel = child.GetComponent<UILevel>();
             if(uILevel != null)
             {
-                Destroy(transform.gameObject);
+                Destroy(child.gameObject);
             }
         }
 

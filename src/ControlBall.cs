@@ -250,11 +250,11 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
         if (gameManager.GetCheckPointManager() != null &&
             gameManager.GetCheckPointManager().currentCheckPoint != null)
         {
-            GameObject testCheckPoint = gameManager.GetCheckPointManager().currentCheckPoint;
+            GameObject currentCheckPoint = gameManager.GetCheckPointManager().currentCheckPoint;
             var newRotation = new Vector3
             {
                 x = 3,
-                y = testCheckPoint.transform.rotation.eulerAngles.y,
+                y = currentCheckPoint.transform.rotation.eulerAngles.y,
                 z = 0
             };
             gameManager.GetCameraPivot().transform.DOLocalRotate(newRotation, 1f);

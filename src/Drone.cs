@@ -186,12 +186,12 @@ public class Drone : BallMonoBehaviour
     {
         while (ballIsThere == true)
         {
-            var ball =
+            var projectile =
                 Object.Instantiate(Resources.Load("ProjectileTowerDrone")) as
                     GameObject;
-            ball.transform.parent = transform;
-            ball.transform.position = goFirePoint.transform.position;
-            ball.GetComponent<Rigidbody>().AddForce((-lineRendererDirection) * shootPuissance, ForceMode.Impulse);
+            projectile.transform.parent = transform;
+            projectile.transform.position = goFirePoint.transform.position;
+            projectile.GetComponent<Rigidbody>().AddForce((-lineRendererDirection) * shootPuissance, ForceMode.Impulse);
             yield return new WaitForSeconds(intervallShoot);
         }
     }

@@ -7,20 +7,20 @@ public class Levitation : BallMonoBehaviour{
 	public float speed = 0.01f;
 	public float intensity = 1;
 	public int startTimeOffsetSeconds;
-	private long startTimeOffsetNanoSeconds;
+	private long startTimeOffsetTicks;
 	private long startTime;
 	private float xLimite = 6.3F; //limit of X
 	// Use this for initialization
 
 	new void Start () {
 		base.Start ();
-		startTimeOffsetNanoSeconds = startTimeOffsetSeconds * 10000000;
+		startTimeOffsetTicks = startTimeOffsetSeconds * 10000000;
 		startTime = System.DateTime.Now.Ticks;
 	}
 	
 	void FixedUpdate () {
 		if(gameManager.IsGame ()){
-			if ( startTime+startTimeOffsetNanoSeconds <= System.DateTime.Now.Ticks) {
+			if ( startTime+startTimeOffsetTicks <= System.DateTime.Now.Ticks) {
 				y= Mathf.Cos(x);
 				y*=intensity;
 				if(x >= xLimite ){

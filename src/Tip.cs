@@ -25,19 +25,19 @@ public class Tip
 
 	public static ArrayList getTips(TipState state){
 
-		ArrayList cp = new ArrayList ();
+		ArrayList tips = new ArrayList ();
 
 		for (int i = 0; i < sTipIds.Length;i++) {
 			Tip t = new Tip(sTipIds[i]);
 			if(state == TipState.All){
-				cp.Add(t);
+				tips.Add(t);
 			}else if(state == TipState.Viewed && t.isViewed()){
-				cp.Add(t);
+				tips.Add(t);
 			}else if(state == TipState.NotViewed && !t.isViewed()){
-				cp.Add(t);
+				tips.Add(t);
 			}
 		}
-		return cp;
+		return tips;
 	}
 
 	public void view(){
