@@ -125,11 +125,11 @@ public class BallEventAnimation : BallMonoBehaviour
         }
         if(cameraMove.interpolator == CameraMove.Interpolator.Decelerate)
         {
-            gameManager.GetCameraGame().transform.DOMove(position, (float)cameraMove.duration, false);
+            gameManager.GetCameraGame().transform.DOMove(position, cameraMove.duration, false);
         } 
         else 
         {
-            gameManager.GetCameraGame().transform.DOMove(position, (float)cameraMove.duration, false).SetEase(LinearEase);
+            gameManager.GetCameraGame().transform.DOMove(position, cameraMove.duration, false).SetEase(LinearEase);
         }
 
         if(delegateOnCameraMoving != null)
@@ -137,7 +137,7 @@ public class BallEventAnimation : BallMonoBehaviour
             delegateOnCameraMoving(cameraMove);
         }
 
-        Invoke("NextPosition", (float)cameraMove.duration);
+        Invoke("NextPosition", cameraMove.duration);
     }
 
     private void Finish()

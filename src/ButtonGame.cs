@@ -164,7 +164,7 @@ public class ButtonGame : BallMonoBehaviour
         // Copy of all cameraMove
         for(int i = 0; i < listCameraMove.Length; i++)
         {
-            cameraMoves[i] = (CameraMove)listCameraMove[i];
+            cameraMoves[i] = listCameraMove[i];
         }
         // Current position
         CameraMove currentCameraMove = CameraMove.GetCurrentCameraPosition();

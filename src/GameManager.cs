@@ -402,7 +402,7 @@ public class GameManager : MonoBehaviour {
 	public void CreateCanvasPresent() {
 		if(this.canvasPresent == null) {
 			WorldManager worldManager = WorldManager.GetInstance();
-			canvasPresent = (GameObject) Instantiate(canvasPresentPrefab);
+			canvasPresent = Instantiate(canvasPresentPrefab);
 			if(worldManager.currentLevel != null) {
 				canvasPresent.GetComponent<CanvasPresent>().title.text = worldManager.currentLevel.name;
 			} else if(worldManager.currentWorld != null) {
@@ -414,7 +414,7 @@ public class GameManager : MonoBehaviour {
 	public void CreatePopupPause() {
 		if(this.popupPause == null) {
 			Pause();
-			this.popupPause = (GameObject) Instantiate(popupPausePrefab);
+			this.popupPause = Instantiate(popupPausePrefab);
 			this.popupPause.GetComponent<PopupPause>().delegateOnDismiss = () => {
 				this.popupPause = null;
 				PreGame();
@@ -429,7 +429,7 @@ public class GameManager : MonoBehaviour {
 			int nbStars = this.GetNbStarsAfterFinish();
 			WorldManager.GetInstance().currentLevel.SetStarsWin(nbStars);
 
-			this.popupFinishLevel = (GameObject) Instantiate(popupFinishLevelPrefab);
+			this.popupFinishLevel = Instantiate(popupFinishLevelPrefab);
 			this.popupFinishLevel.GetComponent<PopupLevelFinish>().nbStars = nbStars;
 			this.popupFinishLevel.GetComponent<PopupLevelFinish>().delegateOnDismiss = () => {
 				this.popupFinishLevel = null;
@@ -440,7 +440,7 @@ public class GameManager : MonoBehaviour {
 	public void CreatePopupLoading() {
 		if(this.popupLoading == null) {
 			Loading();
-			this.popupLoading = (GameObject) Instantiate(popupLoadingPrefab);
+			this.popupLoading = Instantiate(popupLoadingPrefab);
 		}
 	}
 	public PopupLoading GetPopupLoading() {
@@ -448,14 +448,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public PopupSimple CreateSimplePopup() {
-		GameObject popupSimpleObject = (GameObject) Instantiate(popupSimplePrefab);
+		GameObject popupSimpleObject = Instantiate(popupSimplePrefab);
 		PopupSimple popupSimple = popupSimpleObject.GetComponent<PopupSimple>();
 		return popupSimple;
 	}
 
 	public void CreatePopupQuit() {
 		if(this.popupQuit == null) {
-			this.popupQuit = (GameObject) Instantiate(popupSimplePrefab);
+			this.popupQuit = Instantiate(popupSimplePrefab);
 			PopupSimple popupSimple = popupQuit.GetComponent<PopupSimple>();
 			popupSimple.title = LocalizationManager.GetInstance().Value("PopupQuit");
 			popupSimple.message = LocalizationManager.GetInstance().Value("PopupQuitDescription");
@@ -474,7 +474,7 @@ public class GameManager : MonoBehaviour {
 
 	public void CreatePopupGameOver() {
 		if(this.popupGameOver == null) {
-			this.popupGameOver = (GameObject) Instantiate(popupGameOverPrefab);
+			this.popupGameOver = Instantiate(popupGameOverPrefab);
 			PopupGameOver popup = popupGameOver.GetComponent<PopupGameOver>();
 			popup.delegateClickRetry = () => {
 				popup.Dismiss();
@@ -494,7 +494,7 @@ public class GameManager : MonoBehaviour {
 		if(this.popupTuto == null && tips.Count > 0) {
 			Pause();
 
-			this.popupTuto = (GameObject) Instantiate(popupTutoPrefab);
+			this.popupTuto = Instantiate(popupTutoPrefab);
 			this.popupTuto.GetComponent<PopupTuto>().tips = tips;
 			this.popupTuto.GetComponent<PopupTuto>().buttonOkShow = buttonOkShow;
 			this.popupTuto.GetComponent<PopupTuto>().saveIfView = saveIfView;
@@ -519,7 +519,7 @@ public class GameManager : MonoBehaviour {
 
 	public void CreatePopupGo() {
 		if(this.popupGo == null) {
-			this.popupGo = (GameObject) Instantiate(popupGoPrefab);
+			this.popupGo = Instantiate(popupGoPrefab);
 			PopupGo popup = popupGo.GetComponent<PopupGo>();
 			popup.delegateClickGo = () => {
 				popup.Dismiss();
@@ -533,13 +533,13 @@ public class GameManager : MonoBehaviour {
 
 	public void RestartWorld() {
 		CreatePopupLoading();
-		GetPopupLoading().GetComponent<PopupLoading>().delegateOnFinish = () => {
+		GetPopupLoading().delegateOnFinish = () => {
 			WorldManager.GetInstance().ReLoadWorld();
 		};
 	}
 	public void BackToWorld() {
 		CreatePopupLoading();
-		GetPopupLoading().GetComponent<PopupLoading>().delegateOnFinish = () => {
+		GetPopupLoading().delegateOnFinish = () => {
 			WorldManager.GetInstance().BackWorld();
 		};
 	}

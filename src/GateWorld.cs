@@ -23,7 +23,7 @@ public class GateWorld : BallMonoBehaviour {
 
 	public void ShowLoading(){
 		gameManager.CreatePopupLoading ();
-		gameManager.GetPopupLoading ().GetComponent<PopupLoading> ().delegateOnFinish = (() => {
+		gameManager.GetPopupLoading ().delegateOnFinish = (() => {
 			AdsUtils adsUtils = AdsUtils.GetInstance();
 			if(showAds & adsUtils.CanShowAds() && adsUtils.adsReady){
 				adsUtils.delegateOnCloseAds = (() => {

@@ -295,9 +295,9 @@ public class PopupPause : BallPopup
     public new void Dismiss()
     {
         // Save Setting
-        BallPlayerPrefs.GetInstance().SetSensibilitySensor((float)sliderSensor.value);
-        BallPlayerPrefs.GetInstance().SetSensibilityBall((float)sliderBall.value);
-        BallPlayerPrefs.GetInstance().SetSensibilityCamera((float)sliderCamera.value);
+        BallPlayerPrefs.GetInstance().SetSensibilitySensor(sliderSensor.value);
+        BallPlayerPrefs.GetInstance().SetSensibilityBall(sliderBall.value);
+        BallPlayerPrefs.GetInstance().SetSensibilityCamera(sliderCamera.value);
         BallPlayerPrefs.GetInstance().SetInversionCamera(checkBoxInversionCamera.isOn);
         BallPlayerPrefs.GetInstance().SetGameplay(gameplay);
         base.Dismiss();
@@ -406,9 +406,9 @@ public class PopupPause : BallPopup
     public void ButtonClickBack()
     {
         audioManager.PlayButtonPopupSound();
-        BallPlayerPrefs.GetInstance().SetSensibilitySensor((float)sliderSensor.value);
-        BallPlayerPrefs.GetInstance().SetSensibilityBall((float)sliderBall.value);
-        BallPlayerPrefs.GetInstance().SetSensibilityCamera((float)sliderCamera.value);
+        BallPlayerPrefs.GetInstance().SetSensibilitySensor(sliderSensor.value);
+        BallPlayerPrefs.GetInstance().SetSensibilityBall(sliderBall.value);
+        BallPlayerPrefs.GetInstance().SetSensibilityCamera(sliderCamera.value);
         BallPlayerPrefs.GetInstance().SetInversionCamera(checkBoxInversionCamera.isOn);
         BallPlayerPrefs.GetInstance().SetGameplay(gameplay);
         HideSettings();

@@ -15,7 +15,7 @@ public class PopupStartGame : BallMonoBehaviour
     public void StartGame()
     {
         gameManager.CreatePopupLoading();
-        gameManager.GetPopupLoading().GetComponent<PopupLoading>().delegateOnFinish = delegate()
+        gameManager.GetPopupLoading().delegateOnFinish = delegate()
         {
             LoadWorldMenu();
         };

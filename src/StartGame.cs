@@ -58,7 +58,7 @@ public class StartGame : BallMonoBehaviour
     void ShowLoading()
     {
         gameManager.CreatePopupLoading();
-        gameManager.GetPopupLoading().GetComponent<PopupLoading>().delegateOnFinish = delegate {
+        gameManager.GetPopupLoading().delegateOnFinish = delegate {
            Application.LoadLevel("select_level");
         };
     }

@@ -126,7 +126,7 @@ public class UILevel : BallMonoBehaviour, IStateMachine
     {
         gameManager.CreatePopupLoading();
         
-        gameManager.GetPopupLoading().GetComponent<PopupLoading>().delegateOnFinish = delegate () {
+        gameManager.GetPopupLoading().delegateOnFinish = delegate () {
             LoadWorld();
         };
     }
