@@ -91,8 +91,7 @@ public class AudioManager : MonoBehaviour, IOnGame, IOnPause, IOnCreateBall, IOn
     // Update is called once per frame
     void Update()
     {
-        AudioSource musicSource = GetMusicAudioSource();
-        fade(musicSource, ref mStateFadeMusic, mMinVolumeMusic, mMaxVolumeMusic, mDeltaMinVolumeMusic, mDeltaMaxVolumeMusic);
+        fade(GetMusicAudioSource(), ref mStateFadeMusic, mMinVolumeMusic, mMaxVolumeMusic, mDeltaMinVolumeMusic, mDeltaMaxVolumeMusic);
         fade(audioSourceAmbient, ref mStateFadeAmbient, mMinVolumeAmbient, mMaxVolumeAmbient, mDeltaMinVolumeAmbient, mDeltaMaxVolumeAmbient);
         fade(audioSourceStartGame, ref mStateFadeStartGame, mMinVolumeStartGame, mMaxVolumeStartGame, mDeltaMinVolumeStartGame, mDeltaMaxVolumeStartGame);
         fade(audioSourceGate, ref mStateFadeGate, mMinVolumeGate, mMaxVolumeGate, mDeltaMinVolumeGate, mDeltaMaxVolumeGate);

@@ -59,7 +59,6 @@ public class BallEventAnimation : BallMonoBehaviour
             currentIndexListLookAt = listMoveCamera.Length - 1;
             CameraMove cameraMove = this.listMoveCamera[this.currentIndexListLookAt];
             Vector3 position = cameraMove.GetPositionCamera();
-            Vector3 positionLookAt = cameraMove.GetPositionLookAt();
             speedRotation = 0.2f;
             gameManager.GetCameraGame().transform.DOMove(position, 2, false);
             if(delegateOnCameraMoving != null)
@@ -119,7 +118,6 @@ public class BallEventAnimation : BallMonoBehaviour
     {
         CameraMove cameraMove = this.listMoveCamera[this.currentIndexListLookAt];
         Vector3 position = cameraMove.GetPositionCamera();
-        Vector3 positionLookAt = cameraMove.GetPositionLookAt();
         if (IsLast()) {
             speedRotation = 0.2f;
         }

@@ -55,19 +55,11 @@ public class CameraMove : BallMonoBehaviour
 
 	public Vector3 GetPositionCamera()
 	{
-		Vector3 position = Vector3.zero;
-	
-		position = vectorCamera;
-
-		return position;
+		return vectorCamera;
 	}
 	public Vector3 GetPositionLookAt()
 	{
-		Vector3 position = Vector3.zero;
-
-		position = vectorLookAt;
-
-		return position;
+		return vectorLookAt;
 	}
 
 }

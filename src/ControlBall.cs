@@ -168,8 +168,7 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
             if (newDirection != Vector3.zero)
             {
                 //Rotation du corps du robot en fonction du déplacement de la bille
-                Quaternion toRotation = Quaternion.LookRotation(newDirection, Vector3.up);
-                corpsRobot.transform.rotation = toRotation;
+                corpsRobot.transform.rotation = Quaternion.LookRotation(newDirection, Vector3.up);
             }
 
             if (isInWindZone)
@@ -349,8 +348,7 @@ public class ControlBall : BallMonoBehaviour, IOnPause, IOnGame, IOnPreGame, IOn
                 GetComponent<Rigidbody>().velocity = Vector3.zero;
                 GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
                 previousPosition = respawnPosition;
-                Vector3 rotationEuler = new Vector3(0f, 0f, 0f);
-                transform.rotation = Quaternion.Euler(rotationEuler);
+                transform.rotation = Quaternion.Euler(Vector3.zero);
             }
         }
     }

@@ -24,7 +24,6 @@ public class FollowCam : MonoBehaviour
         eulerAngles = rotationCam.rotation.eulerAngles;
 
         // Pitch and roll are dropped: a rotationCam angle of (30, 90, 0) becomes (0, 90, 0).
-        Vector3 yAxi = new Vector3(0, eulerAngles.y, 0);
-        thisTransform.rotation = Quaternion.Euler(yAxi);
+        thisTransform.rotation = Quaternion.Euler(0, eulerAngles.y, 0);
     }
 }

@@ -7,7 +7,7 @@ public class FollowTransform : MonoBehaviour
 {
     public Transform targetTransform;
 
-    public Vector3 offset = new Vector3(0, 0, 0);
+    public Vector3 offset = Vector3.zero;
 
     // Update is called once per frame
     void LateUpdate()

@@ -69,9 +69,8 @@ public class GAUtils
     public void EventLevelStarted(Level level, World world)
     {
         ArrayList paramsList = GetLevelParams(level);
-        ArrayList worldParamsList = GetWorldParams(world);
         // Level parameters come first, then world_number and world_name are appended after them.
-        paramsList.AddRange(worldParamsList);
+        paramsList.AddRange(GetWorldParams(world));
         // ToArray with typeof(Parameter) builds a typed array, so the cast yields the Parameter[]
         // that LogEvent takes.
         FirebaseAnalytics.LogEvent("level_started", paramsList.ToArray(typeof(Parameter)) as Parameter[]);
@@ -82,16 +81,14 @@ public class GAUtils
         ArrayList paramsList = GetLevelParams(level);
         // The star count sits between the level and world parameters.
         paramsList.Add(new Parameter("level_nb_stars", nbStars));
-        ArrayList worldParamsList = GetWorldParams(world);
-        paramsList.AddRange(worldParamsList);
+        paramsList.AddRange(GetWorldParams(world));
         FirebaseAnalytics.LogEvent("level_finished", paramsList.ToArray(typeof(Parameter)) as Parameter[]);
     }
 
     public void EventLevelGameOver(Level level, World world)
     {
         ArrayList paramsList = GetLevelParams(level);
-        ArrayList worldParamsList = GetWorldParams(world);
-        paramsList.AddRange(worldParamsList);
+        paramsList.AddRange(GetWorldParams(world));
         FirebaseAnalytics.LogEvent("level_game_over", paramsList.ToArray(typeof(Parameter)) as Parameter[]);
     }
 
@@ -105,10 +102,9 @@ public class GAUtils
     {
         ArrayList paramsList = GetTipParams(tip);
         FirebaseAnalytics.LogEvent("tutorial_showed", paramsList.ToArray(typeof(Parameter)) as Parameter[]);
-        int tipNb = tip.number;
         // A second event carries the tip number in its name, so tip 3 logs "tutorial_3_showed" in
         // addition to the shared event.
-        FirebaseAnalytics.LogEvent("tutorial_" + tipNb + "_showed");
+        FirebaseAnalytics.LogEvent("tutorial_" + tip.number + "_showed");
     }
 
     public void EventAdFailedToLoad(string message)

@@ -106,16 +106,14 @@ public class GameManager : MonoBehaviour {
 			Invoke("Game", 1);
 			PlayerPrefs.DeleteKey(Config.SELECT_WORLD);
 		} else if(startGameScene == GameManagerType.SelectLevel) {
-			WorldManager worldManager = WorldManager.GetInstance();
-			worldManager.Initialize(currentWorldNumber, currentLevelNumber);
+			WorldManager.GetInstance().Initialize(currentWorldNumber, currentLevelNumber);
 			User.GetInstance().Init(this);
 		} else {
 			InitCheckPointManager();
 			InitRobot();
 			InitCameraGame(); // Init cameraGame
 			InitCameraPivot(); // Init cameraPivot
-			WorldManager worldManager = WorldManager.GetInstance();
-			worldManager.Initialize(currentWorldNumber, currentLevelNumber);
+			WorldManager.GetInstance().Initialize(currentWorldNumber, currentLevelNumber);
 			nbMiniStars = 0;
 			nbFail = 0;
 			User.GetInstance().Init(this);
@@ -449,8 +447,7 @@ public class GameManager : MonoBehaviour {
 
 	public PopupSimple CreateSimplePopup() {
 		GameObject popupSimpleObject = Instantiate(popupSimplePrefab);
-		PopupSimple popupSimple = popupSimpleObject.GetComponent<PopupSimple>();
-		return popupSimple;
+		return popupSimpleObject.GetComponent<PopupSimple>();
 	}
 
 	public void CreatePopupQuit() {

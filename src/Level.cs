@@ -125,9 +125,7 @@ public class Level
 	}
 
 	public Level GetPreviousLevel(){
-		Level level = parentWorld.levels.GetLevel (number - 1);
-
-		return level;
+		return parentWorld.levels.GetLevel (number - 1);
 	}
 
 	public bool isFinish(){

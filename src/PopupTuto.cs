@@ -41,8 +41,7 @@ public class PopupTuto : BallPopup {
 		{
 			this.title.text = tip.title;
 			this.content.text = tip.content;
-			Sprite sprite = (Sprite)Resources.Load(tip.image, typeof(Sprite));
-			this.image.sprite = sprite;
+			this.image.sprite = (Sprite)Resources.Load(tip.image, typeof(Sprite));
 			if ( saveIfView )
 				tip.view ();
 		}	

@@ -19,7 +19,6 @@ public class Tip
 
 		title = LocalizationManager.GetInstance().Value("TipTitle"+p_number);
 		content = LocalizationManager.GetInstance().Value("TipDescription"+p_number);
-		content = LocalizationManager.GetInstance().Value("TipDescription"+p_number);
 		image = "ImagesTuto/" + p_number;
 	}
 
